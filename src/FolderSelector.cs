@@ -30,6 +30,10 @@ namespace Brivato.Erp.PushIMSetup
             {
                 return txtPath.Text;
             }
+            set
+            {
+                txtPath.Text = value;
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -45,7 +45,7 @@ namespace Brivato.Erp.PushIMSetup
         private System.ComponentModel.IContainer components = null;
         private CefImageButton btnInstall;
         private ArrowButton aBtnMode;
-        private FolderBox folderBox;
+        private FolderSelector folderBox;
         private CefImageButton btnChange;
         private UCCheckBox chkShortCut;
         private UCCheckBox chkAutoBoot;
@@ -518,7 +518,7 @@ namespace Brivato.Erp.PushIMSetup
         {
             this.btnInstall = new CefImageButton();
             this.aBtnMode = new ArrowButton();
-            this.folderBox = new FolderBox();
+            this.folderBox = new FolderSelector();
             this.btnChange = new CefImageButton();
             this.chkShortCut = new UCCheckBox();
             this.chkAutoBoot = new UCCheckBox();
