@@ -67,7 +67,7 @@ namespace Brivato.Erp.PushIMSetup
 
         /// <summary>
         /// Safe to call from any thread; off the UI thread the update is queued. Values outside 0
-        /// to 100 make ProgressBar.Value throw. desc is not used.
+        /// to 100 make ProgressBar.Value throw. desc replaces the caption in lbProgressDesc.
         /// </summary>
         public void SetProgress(int percent, string desc)
         {
@@ -76,12 +76,14 @@ namespace Brivato.Erp.PushIMSetup
                 this.BeginInvoke(new Action(() =>
                 {
                     progressBar.Value = percent;
+                    lbProgressDesc.Text = desc;
                     lbProgress.Text = string.Format("{0}%", percent);
                 }));
             }
             else
             {
                 progressBar.Value = percent;
+                lbProgressDesc.Text = desc;
                 lbProgress.Text = string.Format("{0}%", percent);
             }
         }
