@@ -8,7 +8,7 @@ namespace Brivato.Erp.PushIMSetup
     {
         public static void ShowInfo(IWin32Window owner, string title, string text)
         {
-            MessageBox.Show(owner, text, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(owner, text, title);
         }
 
         /// <summary>
@@ -16,7 +16,7 @@ namespace Brivato.Erp.PushIMSetup
         /// </summary>
         public static DialogResult ShowPrompt(IWin32Window owner, string title, string text)
         {
-            return MessageBox.Show(owner, text, title, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+            return MessageBox.Show(owner, text, title, MessageBoxButtons.OKCancel);
         }
 
         /// <summary>
