@@ -55,6 +55,7 @@ namespace Brivato.Erp.PushIMSetup.Tests
                 string folder = Install(form, true);
 
                 Assert.False(Ui.Get<CefImageButton>(form, "btnInstall").Visible);
+                Assert.Equal("安装成功", Ui.Get<Label>(Ui.Get<InstallProgress>(form, "installProgress"), "lbProgressDesc").Text);
                 Assert.True(File.Exists(Path.Combine(folder, "AIO.exe")));
                 Assert.Equal("{ \"language\": \"zh-CN\", \"skin\": \"Skin\" }\n", File.ReadAllText(Path.Combine(folder, "Config", "settings.json")));
                 Assert.Equal("背景图片占位\n", File.ReadAllText(Path.Combine(folder, "Skin", "images", "background.txt")));
