@@ -42,10 +42,7 @@ namespace Brivato.Erp.PushIMSetup.Tests
             return folder;
         }
 
-        private static string Shortcut
-        {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), M.AppName + ".url"); }
-        }
+        private static readonly string Shortcut = Path.Combine(Ui.Desktop, M.AppName + ".url");
 
         [Fact]
         public void InstallUnpacksEveryListedFileExpandsPacksAndAddsShortcutAndLoginStart()

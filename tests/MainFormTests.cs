@@ -52,11 +52,11 @@ namespace Brivato.Erp.PushIMSetup.Tests
                 Ui.Get<TextBox>(folderBox, "txtPath").Text = "/opt/aio";
                 Assert.Equal("/opt/aio", folderBox.SelectedPath);
 
-                string browsed = Directory.CreateDirectory(Path.Combine(Ui.Temp, "Desktop", "browsed")).FullName;
+                string browsed = Directory.CreateDirectory(Path.Combine(Ui.Desktop, "browsed")).FullName;
                 Ui.ChoosingFolder(browsed, () => Ui.Click(Ui.Get<CefImageButton>(form, "btnChange")));
                 Assert.Equal(browsed, folderBox.SelectedPath);
 
-                string changed = Directory.CreateDirectory(Path.Combine(Ui.Temp, "Desktop", "changed")).FullName;
+                string changed = Directory.CreateDirectory(Path.Combine(Ui.Desktop, "changed")).FullName;
                 Ui.ChoosingFolder(changed, () => Ui.Click(Ui.Get<CefImageButton>(folderBox, "btnChange")));
                 Assert.Equal(changed, folderBox.SelectedPath);
             }

@@ -18,12 +18,10 @@ namespace Brivato.Erp.PushIMSetup.Tests
     {
         public static readonly string Temp = Path.Combine(Path.GetTempPath(), "pushim-tests-" + Guid.NewGuid().ToString("N"));
 
-        static Ui()
-        {
-            // Mono's HKLM and the desktop folder of this test run only.
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Temp, "registry"));
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(Temp, "Desktop"));
-        }
+        /// <summary>
+        /// test.runsettings points it, and Mono's HKLM, at folders of the tests' own.
+        /// </summary>
+        public static readonly string Desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 
         /// <summary>
         /// What Program.Main does before Application.Run, then the window is shown.
