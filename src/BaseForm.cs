@@ -269,7 +269,11 @@ namespace Brivato.Erp.PushIMSetup
             base.OnPaint(e);
 
             //画边框
-            e.Graphics.DrawPath(new Pen(Color.FromArgb(203, 208, 210), 1), PathHelper.SetPath(Point.Empty, this.Width, this.Height));
+            using (var pen = new Pen(Color.FromArgb(203, 208, 210), 1))
+            using (var path = PathHelper.SetPath(Point.Empty, this.Width, this.Height))
+            {
+                e.Graphics.DrawPath(pen, path);
+            }
         }
 
         protected override void WndProc(ref Message m)
@@ -368,7 +372,9 @@ namespace Brivato.Erp.PushIMSetup
             else
             {
                 Rectangle workingArea = Screen.GetWorkingArea(this);
-                mmi.maxPosition = new Point(workingArea.X - BorderWidth, workingArea.Y);
+                // The position is relative to the monitor the window is on.
+                Rectangle bounds = Screen.FromControl(this).Bounds;
+                mmi.maxPosition = new Point(workingArea.X - bounds.X - BorderWidth, workingArea.Y - bounds.Y);
                 mmi.maxTrackSize = new Size(workingArea.Width + BorderWidth * 2, workingArea.Height + BorderWidth);
             }
             if (this.MinimumSize != Size.Empty)

@@ -130,12 +130,17 @@ namespace Brivato.Erp.PushIMSetup
                 stringFormat.Alignment = StringAlignment.Center;
                 stringFormat.LineAlignment = StringAlignment.Center;
                 TextRenderer.DrawText(pe.Graphics, content, textFont, new Rectangle(0, 0, Width, Height), TextColor);
+                stringFormat.Dispose();
             }
 
             if (hasBorder)
             {
                 Pen pen = new Pen(BorderColor, 1f);
-                pe.Graphics.DrawPath(pen, PathHelper.SetPath(Point.Empty, this.Width, this.Height));
+                using (var path = PathHelper.SetPath(Point.Empty, this.Width, this.Height))
+                {
+                    pe.Graphics.DrawPath(pen, path);
+                }
+                pen.Dispose();
             }
         }
 
@@ -194,7 +199,7 @@ namespace Brivato.Erp.PushIMSetup
         /// </summary>
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
-            if (hoverImage != null)
+            if (normalImage != null)
             {
                 this.BackgroundImage = normalImage;
             }

@@ -40,7 +40,11 @@ namespace Brivato.Erp.PushIMSetup
         {
             base.OnPaint(e);
 
-            e.Graphics.DrawPath(new Pen(Color.FromArgb(204, 204, 204), 1), PathHelper.SetPath(Point.Empty, this.Width, this.Height));
+            using (var pen = new Pen(Color.FromArgb(204, 204, 204), 1))
+            using (var path = PathHelper.SetPath(Point.Empty, this.Width, this.Height))
+            {
+                e.Graphics.DrawPath(pen, path);
+            }
         }
 
         private void btnChange_Click(object sender, EventArgs e)
@@ -52,6 +56,7 @@ namespace Brivato.Erp.PushIMSetup
             {
                 txtPath.Text = openFileDialog.SelectedPath;
             }
+            openFileDialog.Dispose();
         }
 
         protected override void Dispose(bool disposing)

@@ -159,7 +159,8 @@ namespace Brivato.Erp.PushIMSetup
 
         /// <summary>
         /// Runs on a ThreadPool thread. The lock count stays raised for the whole run, and the
-        /// finally block lowers it even when a step throws.
+        /// finally block lowers it even when a step throws. A step that throws is reported, and
+        /// the Ready view returns.
         /// </summary>
         private void Install(object state)
         {
@@ -169,6 +170,17 @@ namespace Brivato.Erp.PushIMSetup
                 BeforeInstall();
                 DoInstall();
                 AfterInstall();
+            }
+            catch (Exception ex)
+            {
+                // The view was collapsed when the install started; the arrow is turned to match.
+                this.BeginInvoke(new Action(() =>
+                {
+                    aBtnMode.ArrowDirection = ArrowType.Down;
+                    Helper.ShowInfo(this, "系统提示", "安装失败: " + ex.Message);
+                }));
+                SetInstallView(InstallStatus.Ready);
+                SetBoxButtonVisible(true);
             }
             finally
             {
@@ -257,8 +269,8 @@ namespace Brivato.Erp.PushIMSetup
         }
 
         /// <summary>
-        /// Reads the Release value under the NDP v4 Full key. It returns false when the key is
-        /// absent, and true only when Release is greater than 378675.
+        /// Reads the Release value under the NDP v4 Full key. It returns false when the key or
+        /// its Release value is absent, and true only when Release is at least 379893 (4.5.2).
         /// </summary>
         private bool CheckFramework()
         {
@@ -266,7 +278,8 @@ namespace Brivato.Erp.PushIMSetup
             RegistryKey blah = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\");
             if (blah != null)
             {
-                returnValue = (int)blah.GetValue("Release") > 378675;
+                returnValue = (int)blah.GetValue("Release", 0) >= 379893;
+                blah.Close();
             }
             return returnValue;
         }
@@ -284,6 +297,7 @@ namespace Brivato.Erp.PushIMSetup
                     StringComparison.CurrentCultureIgnoreCase))
                 {
                     process.Kill();
+                    process.WaitForExit();
                     process.Dispose();
                     process.Close();
                 }
@@ -302,6 +316,7 @@ namespace Brivato.Erp.PushIMSetup
                     StringComparison.CurrentCultureIgnoreCase))
                 {
                     process.Kill();
+                    process.WaitForExit();
                     process.Dispose();
                     process.Close();
                 }
@@ -499,6 +514,7 @@ namespace Brivato.Erp.PushIMSetup
             {
                 this.folderBox.SelectedPath = fbd.SelectedPath;
             }
+            fbd.Dispose();
         }
 
         protected override void Dispose(bool disposing)

@@ -28,6 +28,7 @@ namespace Brivato.Erp.PushIMSetup
             // minus both paddings. Maximum must not be zero.
             rec.Width = (int)(rec.Width * ((double)Value / Maximum)) - DefaultPadding.All * 2;
             e.Graphics.FillRectangle(sb, DefaultPadding.All, DefaultPadding.All, rec.Width, rec.Height);
+            sb.Dispose();
         }
     }
 }

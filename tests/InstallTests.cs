@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
@@ -80,19 +81,58 @@ namespace Brivato.Erp.PushIMSetup.Tests
             }
         }
 
-        [Fact]
-        public void WithoutTheFrameworkOnlyTheDownloadIsOffered()
+        // No Full key; a Full key without Release (4.0); Release 378758 (4.5.1).
+        [Theory]
+        [InlineData(-1)]
+        [InlineData(0)]
+        [InlineData(378758)]
+        public void WithoutTheFrameworkOnlyTheDownloadIsOffered(int release)
         {
             Registry.LocalMachine.DeleteSubKeyTree(FrameworkKey);
+            if (release >= 0)
+            {
+                using (RegistryKey framework = Registry.LocalMachine.CreateSubKey(FrameworkKey))
+                {
+                    if (release > 0)
+                    {
+                        framework.SetValue("Release", release);
+                    }
+                }
+            }
             using (MainForm form = Ui.Start())
             {
-                string folder = Path.Combine(Ui.Temp, "no-framework");
+                string folder = Path.Combine(Ui.Temp, "no-framework" + release);
                 Ui.Get<FolderSelector>(form, "folderBox").SelectedPath = folder;
 
                 Assert.Equal(new[] { "检测不到.net framework 4.5.2或者更高版本, 是否需要下载安装" },
                     Ui.Answering(DialogResult.Cancel, () => Ui.Click(Ui.Get<CefImageButton>(form, "btnInstall"))));
                 Assert.False(Directory.Exists(folder));
                 Assert.True(Ui.Get<CefImageButton>(form, "btnInstall").Visible);
+            }
+        }
+
+        [Fact]
+        public void AFailedStepIsReportedAndTheReadyViewReturns()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                string folder = Path.Combine(Ui.Temp, Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                // A file stands where the Config folder goes.
+                File.WriteAllText(Path.Combine(folder, "Config"), "");
+                ArrowButton arrow = Ui.Get<ArrowButton>(form, "aBtnMode");
+                Ui.Click(arrow);
+                Ui.Get<FolderSelector>(form, "folderBox").SelectedPath = folder;
+                CefImageButton install = Ui.Get<CefImageButton>(form, "btnInstall");
+
+                List<string> texts = Ui.Answering(DialogResult.OK, () =>
+                {
+                    Ui.Click(install);
+                    Ui.WaitFor(() => install.Visible);
+                });
+                Assert.StartsWith("安装失败: ", Assert.Single(texts));
+                Assert.Equal(ArrowType.Down, arrow.ArrowDirection);
+                Assert.True(File.Exists(Path.Combine(folder, "AIO.exe")));
             }
         }
 
