@@ -88,7 +88,7 @@ namespace Brivato.Erp.PushIMSetup
                             // Capture must be released first, otherwise the system move loop
                             // started by the next message does not take the mouse.
                             Win32Api.ReleaseCapture();
-                            Win32Api.SendMessage(this.Handle, 0x0112u/*WM_SYSCOMMAND*/, (IntPtr)0xF012/*SC_MOVE | HTCAPTION*/, IntPtr.Zero);
+                            Win32Api.SendMessage(this.Handle, (uint)Win32Messages.WM_SYSCOMMAND, (IntPtr)Win32SystemCommandFlags.SC_MOVE, IntPtr.Zero);
                         }
                     };
                 }
@@ -278,23 +278,20 @@ namespace Brivato.Erp.PushIMSetup
 
         protected override void WndProc(ref Message m)
         {
-            var _Msg = m.Msg;
-
-            switch (_Msg)
+            switch (m.Msg)
             {
                 // The base call runs first so m.Result holds the default hit; only points within
                 // 12 pixels of an edge are replaced with resize codes. Resizing is offered only
                 // while the window lies wholly inside the primary screen horizontally and below
                 // its top, so a maximised window, which overhangs the edges, gets no resize
                 // borders.
-                case 0x0084/*WM_NCHITTEST*/:
+                case (int)Win32Messages.WM_NCHITTEST:
                     base.WndProc(ref m);
                     //可以调整窗体大小
                     if (SupportResize && this.Top > 0 && this.Left > 0 && this.Right < System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width)
                     {
-                        IntPtr LParam = m.LParam;
                         // The screen coordinates arrive packed in LParam as low and high words.
-                        Point p = new Point(Win32Api.LoWord(LParam), Win32Api.HiWord(LParam));//获取鼠标的位置
+                        Point p = new Point(Win32Api.LoWord(m.LParam), Win32Api.HiWord(m.LParam));//获取鼠标的位置
                         p = PointToClient(p);//转换为当前窗体坐标
 
                         if (p.X <= 12)
@@ -326,30 +323,30 @@ namespace Brivato.Erp.PushIMSetup
                     break;
                 // The base handler is skipped, so the system never paints its own non-client
                 // frame.
-                case 0x0085/*WM_NCPAINT*/:
+                case (int)Win32Messages.WM_NCPAINT:
                     if (ShowShadow && aeroEnabled)
                     {
                         PaintShadow();
                     }
                     break;
-                case 0x0024/*WM_GETMINMAXINFO*/:
+                case (int)Win32Messages.WM_GETMINMAXINFO:
                     WmGetMinMaxInfo(ref m);
                     break;
                 // The flag is set only around the base call, so any CreateParams read during it
                 // drops the frame styles.
-                case 0x0047/*WM_WINDOWPOSCHANGED*/:
+                case (int)Win32Messages.WM_WINDOWPOSCHANGED:
                     posChanged = true;
                     base.WndProc(ref m);
                     posChanged = false;
                     break;
                 // Returning 1 without calling the base stops the system from redrawing an active
                 // or inactive caption.
-                case 0x0086/*WM_NCACTIVATE*/:
+                case (int)Win32Messages.WM_NCACTIVATE:
                     WmNcActive(ref m);
                     break;
                 // Not passing this on leaves the client area covering the whole window, which
                 // removes the system title bar and frame.
-                case 0x0083/*WM_NCCALCSIZE*/:
+                case (int)Win32Messages.WM_NCCALCSIZE:
                     //取消白色标题栏
                     break;
                 default:
@@ -364,7 +361,7 @@ namespace Brivato.Erp.PushIMSetup
         /// </summary>
         private void WmGetMinMaxInfo(ref Message m)
         {
-            MINMAXINFO mmi = (MINMAXINFO)Marshal.PtrToStructure((IntPtr)m.LParam, typeof(MINMAXINFO));
+            MINMAXINFO mmi = (MINMAXINFO)Marshal.PtrToStructure(m.LParam, typeof(MINMAXINFO));
             if (this.MaximumSize != Size.Empty)
             {
                 mmi.maxTrackSize = this.MaximumSize;
@@ -418,7 +415,7 @@ namespace Brivato.Erp.PushIMSetup
                 {
                     aeroEnabled = CheckAeroEnabled();
                     if (!aeroEnabled)
-                        parameter.ClassStyle |= 0x20000;
+                        parameter.ClassStyle |= (int)Win32WindowClassStyleFlags.CS_DROPSHADOW;
                 }
                 if (!this.DesignMode)
                 {
@@ -459,7 +456,7 @@ namespace Brivato.Erp.PushIMSetup
             {
                 int enabled = 0;
                 Win32Api.DwmIsCompositionEnabled(ref enabled);
-                return (enabled == 1) ? true : false;
+                return enabled == 1;
             }
             return false;
         }
