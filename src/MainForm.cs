@@ -275,11 +275,11 @@ namespace Brivato.Erp.PushIMSetup
         private bool CheckFramework()
         {
             bool returnValue = false;
-            RegistryKey blah = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\");
-            if (blah != null)
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\");
+            if (key != null)
             {
-                returnValue = (int)blah.GetValue("Release", 0) >= 379893;
-                blah.Close();
+                returnValue = (int)key.GetValue("Release", 0) >= 379893;
+                key.Close();
             }
             return returnValue;
         }
@@ -332,9 +332,9 @@ namespace Brivato.Erp.PushIMSetup
             installProgress.SetProgress(5, "正在安装: 0%");
             //把ExeRes 的资源解压出来
             byte[] exeRes = Resources.main;
-            var serizer = new JavaScriptSerializer();
+            var serializer = new JavaScriptSerializer();
             // The list is JSON, stored as UTF-8 inside the same archive as the files themselves.
-            List<PrgFileInfo> PrgFileInfos = serizer.Deserialize<List<PrgFileInfo>>(Encoding.UTF8.GetString(FileCompress.GetFile(exeRes, "ProgramFileList.dat")));
+            List<PrgFileInfo> PrgFileInfos = serializer.Deserialize<List<PrgFileInfo>>(Encoding.UTF8.GetString(FileCompress.GetFile(exeRes, "ProgramFileList.dat")));
 
             var installPath = this.folderBox.SelectedPath;
             int total = PrgFileInfos.Count;
@@ -376,7 +376,7 @@ namespace Brivato.Erp.PushIMSetup
 
             // This pass starts only after every file has been written, so each .psrs archive is
             // already on disk.
-            this.installProgress.SetProgress(90, string.Format("解包资源文件"));
+            this.installProgress.SetProgress(90, "解包资源文件");
             foreach (var item in compressList)
             {
                 var sourcepath = Path.GetDirectoryName(item);
@@ -426,7 +426,6 @@ namespace Brivato.Erp.PushIMSetup
                     // visible for each state.
                     this.installProgress.Visible = status == InstallStatus.Installing;
                     this.btnOpen.Visible = status == InstallStatus.Installed;
-                    this.btnOpen.Visible = status == InstallStatus.Installed;
                     this.btnInstall.Visible = status == InstallStatus.Ready;
                     this.aBtnMode.Visible = status == InstallStatus.Ready;
                     this.Invalidate();
@@ -436,7 +435,6 @@ namespace Brivato.Erp.PushIMSetup
             {
                 currentStatus = status;
                 this.installProgress.Visible = status == InstallStatus.Installing;
-                this.btnOpen.Visible = status == InstallStatus.Installed;
                 this.btnOpen.Visible = status == InstallStatus.Installed;
                 this.btnInstall.Visible = status == InstallStatus.Ready;
                 this.aBtnMode.Visible = status == InstallStatus.Ready;
