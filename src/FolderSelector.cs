@@ -49,14 +49,14 @@ namespace Brivato.Erp.PushIMSetup
 
         private void btnChange_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog openFileDialog = new FolderBrowserDialog();
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
             // The dialog opens at the current text; if the user cancels, the text stays as it was.
-            openFileDialog.SelectedPath = txtPath.Text;
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            folderBrowserDialog.SelectedPath = txtPath.Text;
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
-                txtPath.Text = openFileDialog.SelectedPath;
+                txtPath.Text = folderBrowserDialog.SelectedPath;
             }
-            openFileDialog.Dispose();
+            folderBrowserDialog.Dispose();
         }
 
         protected override void Dispose(bool disposing)

@@ -20,7 +20,6 @@ namespace Brivato.Erp.PushIMSetup
         {
             base.OnPaint(e);
 
-            var color = BgColor;
             SolidBrush sb = new SolidBrush(BgColor);
             Rectangle rec = new Rectangle(0, 0, Width, Height);
             rec.Height = rec.Height - (DefaultPadding.All * 2);
